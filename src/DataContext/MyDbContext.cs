@@ -1,0 +1,19 @@
+using Microsoft.EntityFrameworkCore;
+using BcRead.Models;
+
+namespace BcRead.DataContext
+{
+    public class MyDbContext : DbContext
+    {
+        public DbSet<Code_Com> Code_Com { get; set; }
+        public DbSet<Code_Item> Code_Item { get; set; }
+        public DbSet<Code_Sawon> Code_Sawon { get; set; }
+        public DbSet<Inven_Mast> Inven_Mast { get; set; }
+        public DbSet<Inven_Temp> Inven_Temp { get; set; }
+
+        protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
+        {
+            optionsBuilder.UseMySql(@"Server=203.0.113.10;Database=BcRead;User=db_user;Password=<password>");
+        }
+    }
+}

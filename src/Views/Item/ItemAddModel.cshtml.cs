@@ -1,0 +1,15 @@
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.RazorPages;
+
+namespace BcRead.Views.Item
+{
+    public class ItemAddModel : PageModel
+    {
+        /// <summary>
+        /// The page model has no logic; a GET renders the page unchanged.
+        /// </summary>
+        public void OnGet()
+        {
+        }
+    }
+}
