@@ -19,6 +19,7 @@ namespace BcRead
         public Startup(IConfiguration configuration)
         {
             Configuration = configuration;
+            DataContext.MyDbContext.ConnectionString = Configuration.GetConnectionString("BcRead");
         }
 
         public IConfiguration Configuration { get; }

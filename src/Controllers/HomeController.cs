@@ -59,7 +59,7 @@ namespace BcRead.Controllers
             using (var dbCtx = new MyDbContext())
             {
                 var list = dbCtx.Inven_Temp.ToList();
-                var Max = dbCtx.Inven_Mast.Max(n => n.Ivn_No);
+                var Max = dbCtx.Inven_Mast.Max(n => (int?)n.Ivn_No) ?? 0;
                 foreach (var item in list)
                 {
                     Max += 1;

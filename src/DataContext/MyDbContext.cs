@@ -11,9 +11,14 @@ namespace BcRead.DataContext
         public DbSet<Inven_Mast> Inven_Mast { get; set; }
         public DbSet<Inven_Temp> Inven_Temp { get; set; }
 
+        /// <summary>
+        /// ConnectionStrings:BcRead, handed over by Startup.
+        /// </summary>
+        public static string ConnectionString { get; set; }
+
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
-            optionsBuilder.UseMySql(@"Server=203.0.113.10;Database=BcRead;User=db_user;Password=<password>");
+            optionsBuilder.UseMySql(ConnectionString, ServerVersion.AutoDetect(ConnectionString));
         }
     }
 }

@@ -47,6 +47,7 @@ namespace BcRead.Models
         /// <summary>
         /// Not required; an unset quantity is stored as 0.
         /// </summary>
+        [Column("Ivn_Quty")]
         public int IT_Quty { get; set; }
     }
 }
