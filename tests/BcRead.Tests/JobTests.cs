@@ -33,7 +33,8 @@ namespace BcRead.Tests
         public async Task Login_RightPairGetsSessionAndRedirect_WrongPasswordNone()
         {
             var client = app.Client();
-            await client.PostAsync("/Account/Login", Form(("Sawon_ID", SawonId), ("Sawon_Pass", "wrong")));
+            var page = await client.PostAsync("/Account/Login", Form(("Sawon_ID", SawonId), ("Sawon_Pass", "wrong")));
+            Assert.Contains("사용자 ID 혹은 비밀번호가 올바르지 않습니다.", await page.Content.ReadAsStringAsync());
             Assert.Equal("/Account/Login", (await client.GetAsync("/")).Headers.Location?.OriginalString);
 
             var res = await client.PostAsync("/Account/Login", Form(("Sawon_ID", SawonId), ("Sawon_Pass", SawonPass)));
