@@ -16,9 +16,14 @@ namespace BcRead.DataContext
         /// </summary>
         public static string ConnectionString { get; set; }
 
+        /// <summary>
+        /// Asked of the server once, on the first context, instead of on every one.
+        /// </summary>
+        private static ServerVersion _serverVersion;
+
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
-            optionsBuilder.UseMySql(ConnectionString, ServerVersion.AutoDetect(ConnectionString));
+            optionsBuilder.UseMySql(ConnectionString, _serverVersion ??= ServerVersion.AutoDetect(ConnectionString));
         }
     }
 }
