@@ -32,6 +32,10 @@ namespace BcRead.Controllers
         [HttpPost]
         public IActionResult Index(Inven_Temp model)
         {
+            if (HttpContext.Session.GetInt32("USE_LOGIN_KEY") == null)
+            {
+                return RedirectToAction("Login", "Account");
+            }
             using (var dbCtx = new MyDbContext())
             {
 
@@ -56,6 +60,10 @@ namespace BcRead.Controllers
         [HttpGet]
         public string SaveAll(Inven_Mast model)
         {
+            if (HttpContext.Session.GetInt32("USE_LOGIN_KEY") == null)
+            {
+                return "";
+            }
             using (var dbCtx = new MyDbContext())
             {
                 var list = dbCtx.Inven_Temp.ToList();

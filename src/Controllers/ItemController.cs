@@ -101,6 +101,10 @@ namespace BcRead.Controllers
         [Route("Import")]
         public string Import(string sFileName, Code_Item model)
         {
+            if (HttpContext.Session.GetInt32("USE_LOGIN_KEY") == null)
+            {
+                return "";
+            }
             string sFileDir = "";
             if (sFileName != null)
             {
@@ -133,6 +137,7 @@ namespace BcRead.Controllers
                         {
                             for (int row = 2; row <= rowCount; row++)
                             {
+                                model = new Code_Item();
                                 for (int col = 1; col <= 7; col++)
                                 {
                                     if (col == 1)
@@ -230,6 +235,10 @@ namespace BcRead.Controllers
         [HttpPost]
         public ActionResult ExportExcel()
         {
+            if (HttpContext.Session.GetInt32("USE_LOGIN_KEY") == null)
+            {
+                return RedirectToAction("Login", "Account");
+            }
             using (var dbCtx = new MyDbContext())
             {
                 var qq = dbCtx.Code_Item.ToList();
@@ -242,7 +251,7 @@ namespace BcRead.Controllers
                 {
                     var worksheet = package.Workbook.Worksheets.Add("BarCode");
 
-                    using (var range = worksheet.Cells[1, 1, 1, 2])
+                    using (var range = worksheet.Cells[1, 1, 1, columnsDefination.Count])
                     {
 
                         range.Style.Font.Bold = true;
@@ -286,6 +295,10 @@ namespace BcRead.Controllers
         [HttpGet]
         public ActionResult Download()
         {
+            if (HttpContext.Session.GetInt32("USE_LOGIN_KEY") == null)
+            {
+                return RedirectToAction("Login", "Account");
+            }
             byte[] fileBytes = System.IO.File.ReadAllBytes(_filePath);
             System.IO.File.Delete(_filePath);
             return File(fileBytes, "application/vnd.ms-excel", _fileName);

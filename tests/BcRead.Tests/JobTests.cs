@@ -44,7 +44,7 @@ namespace BcRead.Tests
         }
 
         [Fact]
-        public async Task Stage_KnownCodeCopiesItem_UnknownCodeAddsNoRow()
+        public async Task Stage_KnownCodeCopiesItem_UnknownCodeOrNoLoginAddsNoRow()
         {
             AddItem("T-STAGE", "스테이지", "10kg", "box");
             var client = await app.LoggedIn();
@@ -52,18 +52,19 @@ namespace BcRead.Tests
             var res = await Stage(client, "T-STAGE", 4);
             Assert.Equal("/", res.Headers.Location?.OriginalString);
             await Stage(client, "T-NONE", 1);
+            Assert.Equal("/Account/Login", (await Stage(app.Client(), "T-STAGE", 5)).Headers.Location?.OriginalString);
 
             using (var db = new MyDbContext())
             {
                 var row = db.Inven_Temp.Where(t => t.IT_Item == "T-STAGE").OrderBy(t => t.IT_No).Last();
                 Assert.Equal(("스테이지", "10kg", "box", 4), (row.IT_ItemName, row.IT_Size, row.IT_Unit, row.IT_Quty));
                 Assert.Matches(@"^\d\d:\d\d:\d\d$", row.IT_Time);
-                Assert.False(db.Inven_Temp.Any(t => t.IT_Item == "T-NONE"));
+                Assert.False(db.Inven_Temp.Any(t => t.IT_Item == "T-NONE" || t.IT_Quty == 5));
             }
         }
 
         [Fact]
-        public async Task SaveAll_NumbersFromOneOnEmptyLedgerThenAfterHighest()
+        public async Task SaveAll_NumbersFromOneOnEmptyLedgerThenAfterHighest_NoLoginMovesNothing()
         {
             using (var db = new MyDbContext())
             {
@@ -75,6 +76,7 @@ namespace BcRead.Tests
             var client = await app.LoggedIn();
 
             await Stage(client, "T-SAVE", 1);
+            Assert.Equal("", await app.Client().GetStringAsync("/Home/SaveAll"));
             Assert.Equal("success", await client.GetStringAsync("/Home/SaveAll"));
             await Stage(client, "T-SAVE", 2);
             await Stage(client, "T-SAVE", 3);
@@ -90,7 +92,7 @@ namespace BcRead.Tests
         }
 
         [Fact]
-        public async Task Import_AddsRowsAndReplacesExistingCode_BadFileAnswersError()
+        public async Task Import_AddsRowsAndReplacesExistingOrRepeatedCode_BadFileAnswersError_NoLoginImportsNothing()
         {
             AddItem("T-IMP1", "옛이름");
             var path = Path.Combine(Path.GetTempPath(), "bcread-import-test.xlsx");
@@ -101,12 +103,18 @@ namespace BcRead.Tests
                 sheet.Cells["A2"].LoadFromArrays(new[]
                 {
                     new object[] { "T-IMP1", "새이름", "New", "Moi", "2kg", "box", "메모" },
+                    new object[] { "T-IMP2", "첫째" },
                     new object[] { "T-IMP2", "둘째", "Second", "Hai" },
                 });
                 package.SaveAs(new FileInfo(path));
             }
-            var client = app.Client();
+            var client = await app.LoggedIn();
 
+            Assert.Equal("", await app.Client().GetStringAsync("/Import?sFileName=" + Uri.EscapeDataString(path)));
+            using (var db = new MyDbContext())
+            {
+                Assert.Equal("옛이름", db.Code_Item.Single(i => i.Item_Code == "T-IMP1").Item_Name);
+            }
             Assert.Equal("success", await client.GetStringAsync("/Import?sFileName=" + Uri.EscapeDataString(path)));
             using (var db = new MyDbContext())
             {
@@ -121,13 +129,15 @@ namespace BcRead.Tests
         }
 
         [Fact]
-        public async Task ExportThenDownload_GivesEveryItemAndRemovesFile()
+        public async Task ExportThenDownload_GivesEveryItemAndRemovesFile_NoLoginSentToLogin()
         {
             AddItem("T-EXP", "내보내기");
-            var client = app.Client();
+            var client = await app.LoggedIn();
+            Assert.Equal(HttpStatusCode.Redirect, (await app.Client().PostAsync("/Item/ExportExcel", null)).StatusCode);
 
             var json = await (await client.PostAsync("/Item/ExportExcel", null)).Content.ReadAsStringAsync();
             Assert.Contains("\"fileName\":\"ItemList.xlsx\"", json);
+            Assert.Equal(HttpStatusCode.Redirect, (await app.Client().GetAsync("/Item/Download")).StatusCode);
             var res = await client.GetAsync("/Item/Download");
 
             using (var package = new ExcelPackage(await res.Content.ReadAsStreamAsync()))
