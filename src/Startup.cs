@@ -36,6 +36,7 @@ namespace BcRead
             });
             services.Configure<ForwardedHeadersOptions>(options =>
             {
+                options.ForwardedHeaders = ForwardedHeaders.XForwardedFor | ForwardedHeaders.XForwardedProto;
                 options.KnownProxies.Add(IPAddress.Parse("10.0.0.100"));
             });
         }
@@ -43,6 +44,9 @@ namespace BcRead
         // This method gets called by the runtime. Use this method to configure the HTTP request pipeline.
         public void Configure(IApplicationBuilder app, IWebHostEnvironment env)
         {
+            // Forwarded headers come first, so everything after sees the client's scheme and address.
+            app.UseForwardedHeaders();
+
             if (env.IsDevelopment())
             {
                 app.UseDeveloperExceptionPage();
@@ -64,6 +68,7 @@ namespace BcRead
 
             app.UseRouting();
 
+            app.UseAuthentication();
             app.UseAuthorization();
 
             app.UseEndpoints(endpoints =>
@@ -73,13 +78,6 @@ namespace BcRead
                     name: "default", 
                     pattern: "{controller=Home}/{action=Index}/{id?}");
             });
-
-            app.UseForwardedHeaders(new ForwardedHeadersOptions
-            {
-                ForwardedHeaders = ForwardedHeaders.XForwardedFor | ForwardedHeaders.XForwardedProto
-            });
-
-            app.UseAuthentication();
         }
     }
 }
