@@ -55,8 +55,8 @@ namespace BcRead.Controllers
                 {
                     q = q.Where(s => s.InvenMast.Ivn_Gubun == IvnGubun);
                 }
-                q = q.OrderBy(s => s.InvenMast.Ivn_Date);
-                q = q.OrderBy(s => s.InvenMast.Ivn_No);
+                q = q.OrderBy(s => s.InvenMast.Ivn_Date)
+                     .ThenBy(s => s.InvenMast.Ivn_No);
 
 
                 return View(q);
