@@ -109,13 +109,14 @@ namespace BcRead.Tests
                 package.SaveAs(new FileInfo(path));
             }
             var client = await app.LoggedIn();
+            var url = "/Import?sFileName=" + Uri.EscapeDataString(path);
 
-            Assert.Equal("", await app.Client().GetStringAsync("/Import?sFileName=" + Uri.EscapeDataString(path)));
+            Assert.Equal("", await app.Client().GetStringAsync(url));
             using (var db = new MyDbContext())
             {
                 Assert.Equal("옛이름", db.Code_Item.Single(i => i.Item_Code == "T-IMP1").Item_Name);
             }
-            Assert.Equal("success", await client.GetStringAsync("/Import?sFileName=" + Uri.EscapeDataString(path)));
+            Assert.Equal("success", await client.GetStringAsync(url));
             using (var db = new MyDbContext())
             {
                 var first = db.Code_Item.Single(i => i.Item_Code == "T-IMP1");
