@@ -39,14 +39,14 @@ namespace BcRead.Controllers
             using (var dbCtx = new MyDbContext())
             {
 
-                var member = dbCtx.Code_Item.FirstOrDefault(u => u.Item_Code.Equals(model.IT_Item));
-                if (member != null)
+                var item = dbCtx.Code_Item.FirstOrDefault(u => u.Item_Code.Equals(model.IT_Item));
+                if (item != null)
                 {
                     model.IT_Time = DateTime.Now.ToString("HH:mm:ss");
-                    model.IT_Item = member.Item_Code;
-                    model.IT_ItemName = member.Item_Name;
-                    model.IT_Size = member.Item_Size;
-                    model.IT_Unit = member.Item_Unit;
+                    model.IT_Item = item.Item_Code;
+                    model.IT_ItemName = item.Item_Name;
+                    model.IT_Size = item.Item_Size;
+                    model.IT_Unit = item.Item_Unit;
                     dbCtx.Add(model);
                     if (dbCtx.SaveChanges() > 0)
                         return RedirectToAction("Index", "Home");

@@ -143,9 +143,9 @@ namespace BcRead.Controllers
                                     if (col == 1)
                                     {
                                         var sItem = worksheet.Cells[row, col].Value.ToString();
-                                        var member = dbCtx.Code_Item.SingleOrDefault(n => n.Item_Code == sItem);
-                                        if (member != null)
-                                            dbCtx.Code_Item.Remove(member);
+                                        var item = dbCtx.Code_Item.SingleOrDefault(n => n.Item_Code == sItem);
+                                        if (item != null)
+                                            dbCtx.Code_Item.Remove(item);
                                         model.Item_Code = worksheet.Cells[row, col].Value.ToString();
                                     }
                                     else if (col == 2)
