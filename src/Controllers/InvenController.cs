@@ -22,10 +22,10 @@ namespace BcRead.Controllers
             if (IvnDate1 == null && IvnDate2 == null) { return View(); }
             using (var dbCtx = new MyDbContext())
             {
-                var q1 = dbCtx.Inven_Mast.ToList();
-                var q2 = dbCtx.Code_Item.ToList();
+                var invenMasts = dbCtx.Inven_Mast.ToList();
+                var codeItems = dbCtx.Code_Item.ToList();
 
-                var q = q1.Join(q2, m => m.Ivn_Item, c => c.Item_Code, (m, c) => new InvenView() { InvenMast = m, CodeItem = c });
+                var q = invenMasts.Join(codeItems, m => m.Ivn_Item, c => c.Item_Code, (m, c) => new InvenView() { InvenMast = m, CodeItem = c });
 
                 if (!string.IsNullOrEmpty(IvnDate1))
                 {

@@ -108,19 +108,19 @@ namespace BcRead.Controllers
             string sFileDir = "";
             if (sFileName != null)
             {
-                var filePath = sFileName.Split('\\');
-                for (int i = 0; i < filePath.Length - 1; i++)
+                var pathParts = sFileName.Split('\\');
+                for (int i = 0; i < pathParts.Length - 1; i++)
                 {
                     if (i == 0)
                     {
-                        sFileDir = WebUtility.UrlDecode(filePath[i]);
+                        sFileDir = WebUtility.UrlDecode(pathParts[i]);
                     }
                     else
                     {
-                        sFileDir = sFileDir + "\\" + WebUtility.UrlDecode(filePath[i]);
+                        sFileDir = sFileDir + "\\" + WebUtility.UrlDecode(pathParts[i]);
                     }
                 }
-                string sFile = filePath[filePath.Length - 1];
+                string sFile = pathParts[pathParts.Length - 1];
                 var file = new FileInfo(Path.Combine(sFileDir, sFile));
                 try
                 {
@@ -241,7 +241,7 @@ namespace BcRead.Controllers
             }
             using (var dbCtx = new MyDbContext())
             {
-                var qq = dbCtx.Code_Item.ToList();
+                var codeItems = dbCtx.Code_Item.ToList();
                 var columnsDefination = new List<string>()
                 {
                     "상품코드","상품명(한국어)","상품명(영어)","상품명(베트남어)","규격","단위","메모"
@@ -266,7 +266,7 @@ namespace BcRead.Controllers
                     int irow = 2;
                     int icol = 1;
 
-                    foreach (var x in qq)
+                    foreach (var x in codeItems)
                     {
                         worksheet.Cells["A" + irow.ToString()].Value = x.Item_Code;
                         worksheet.Cells["B" + irow.ToString()].Value = x.Item_Name;
