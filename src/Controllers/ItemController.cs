@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Http;
-using System.Text;
 using System.Net;
 using System.IO;
 
@@ -37,8 +36,7 @@ namespace BcRead.Controllers
         public IActionResult ItemView(string ItemName, string ItemName2, string Sload)
         {
             ViewData["BodyTitle"] = "상품코드관리";
-            int? intLoginKey = HttpContext.Session.GetInt32("USE_LOGIN_KEY");
-            if (intLoginKey == null)
+            if (HttpContext.Session.GetInt32("USE_LOGIN_KEY") == null)
             {
                 return RedirectToAction("Login", "Account");
             }
@@ -126,12 +124,9 @@ namespace BcRead.Controllers
                 {
                     using (ExcelPackage package = new ExcelPackage(file))
                     {
-                        StringBuilder sb = new StringBuilder();
-
                         var worksheet = package.Workbook.Worksheets.First();
 
                         int rowCount = worksheet.Dimension.Rows;
-                        int ColCount = worksheet.Dimension.Columns;
 
                         using (var dbCtx = new MyDbContext())
                         {
@@ -264,7 +259,6 @@ namespace BcRead.Controllers
                     }
 
                     int irow = 2;
-                    int icol = 1;
 
                     foreach (var x in codeItems)
                     {
@@ -277,7 +271,6 @@ namespace BcRead.Controllers
                         worksheet.Cells["G" + irow.ToString()].Value = x.Item_Memo;
 
                         irow += 1;
-                        icol += 1;
                     }
 
                     using (var fs = new FileStream(_filePath, FileMode.Create, FileAccess.ReadWrite))
